@@ -108,17 +108,17 @@ public class LevelSelectMenu : MonoBehaviour
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x10:
+                    case 16:
                         localPosition.x = -2337.2f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x11:
+                    case 17:
                         localPosition.x = -2642.581f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x12:
+                    case 18:
                         localPosition.x = -2642.581f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
@@ -139,8 +139,8 @@ public class LevelSelectMenu : MonoBehaviour
         // The limit starts at 18 so that chapter 1 level numbers stay below it; each unlocked
         // level adds one, e.g. 19 once "level18" exists.
         canLoadLevel = 18;
-        int level = 0x13;
-        while (level <= 0x1d)
+        int level = 19;
+        while (level <= 29)
         {
             if (PlayerPrefs.HasKey("level" + (level - 1)))
             {
@@ -150,7 +150,7 @@ public class LevelSelectMenu : MonoBehaviour
                 index++;
                 switch (level)
                 {
-                    case 0x13:
+                    case 19:
                         localPosition.x = 1379.146f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
@@ -160,47 +160,47 @@ public class LevelSelectMenu : MonoBehaviour
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x15:
+                    case 21:
                         localPosition.x = 783.2119f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x16:
+                    case 22:
                         localPosition.x = 479.6494f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x17:
+                    case 23:
                         localPosition.x = 179.237f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x18:
+                    case 24:
                         localPosition.x = -122.4254f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x19:
+                    case 25:
                         localPosition.x = -440.7989f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x1a:
+                    case 26:
                         localPosition.x = -733.9576f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x1b:
+                    case 27:
                         localPosition.x = -1043.103f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x1c:
+                    case 28:
                         localPosition.x = -1339.368f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
 
-                    case 0x1d:
+                    case 29:
                         localPosition.x = -1608.613f;
                         this.levelSelectPanel.transform.localPosition = localPosition;
                         break;
