@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 /// Each on-screen button drives one bike control, chosen by action: pressing starts it and
 /// releasing stops it, so it acts only while held.
 /// </summary>
-public class ControlButtonScript : UIBehaviour, IPointerDownHandler, IEventSystemHandler, IPointerUpHandler, IPointerExitHandler
+public class ControlButtonScript : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler
 {
     public myAction action;
 
